@@ -170,9 +170,9 @@ public class Game_Engine : MonoBehaviour {
 
 				GetComponent<LevelMaker >().Increment_Level ("conquered");
 
-				PlayerPrefs.SetInt ("Gold", PlayerPrefs.GetInt ("Gold") + gold);
-
 				gold = 50;
+
+				PlayerPrefs.SetInt ("Gold", PlayerPrefs.GetInt ("Gold") + gold);
 
                 StartCoroutine (Count_Coin ());
 

@@ -457,7 +457,7 @@ public class LevelMaker : MonoBehaviour {
             {
                 Instantiate_Part(prefab_Civil, materialNo, materialPosition, materialRotation);
             }
-            else if (materialType == "Soldier")
+            else if (materialType == "Soldier" || materialType == "King")
             {
                 Instantiate_Part(prefab_Enemy, materialNo, materialPosition, materialRotation);
             }
@@ -759,7 +759,7 @@ public class LevelMaker : MonoBehaviour {
         }
         if (sandbox_List_Type == SandboxLevelListType.unConquered50)
         {
-            FirebaseDatabase.DefaultInstance.GetReference("SandboxLevels").OrderByChild("unconquered").EndAt(1).GetValueAsync().ContinueWith(task2 =>
+            FirebaseDatabase.DefaultInstance.GetReference("SandboxLevels").OrderByChild("conquered").EndAt(1).GetValueAsync().ContinueWith(task2 =>
             {
                 if (task2.IsFaulted)
                 {

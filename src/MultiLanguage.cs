@@ -119,7 +119,7 @@ public class MultiLanguage : MonoBehaviour {
 
 
 	//Çeviri fonksiyonlarının toplandığı fonksiyon
-	public static string Translate(string w, bool isStaticText){
+	public static string Translate(string w, bool isStaticText = false){
 
 		int trueIndex = 0;
 		string trueValue = w;

@@ -47,6 +47,7 @@ public class StaticField : MonoBehaviour
             // stay in one live instance.
             DontDestroyOnLoad(this.gameObject);
             created = true;
+            RemoteSettings.Updated += HandleRemoteUpdate;
 
             eventSendable = true;
         }

@@ -1,0 +1,72 @@
+// Small helpers with which the scene builders make what Unity's scene files hold: objects with names,
+// tags, parents and components, and blank art.
+using System;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Make
+{
+    public static GameObject Obj(string name, GameObject parent = null, string tag = null)
+    {
+        GameObject go = new GameObject(name);
+        if (tag != null)
+        {
+            go.tag = tag;
+        }
+        if (parent != null)
+        {
+            go.transform.SetParent(parent.transform, false);
+        }
+        return go;
+    }
+
+    public static GameObject Hidden(string name, GameObject parent = null)
+    {
+        GameObject go = Obj(name, parent);
+        go.SetActive(false);
+        return go;
+    }
+
+    public static Text Text(string name, GameObject parent, string text)
+    {
+        Text t = Obj(name, parent).AddComponent<Text>();
+        t.text = text;
+        return t;
+    }
+
+    public static Slider Slider(string name, GameObject parent, float value = 0f)
+    {
+        Slider s = Obj(name, parent).AddComponent<Slider>();
+        s.value = value;
+        return s;
+    }
+
+    public static T[] Many<T>(int count, Func<int, T> make)
+    {
+        T[] items = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            items[i] = make(i);
+        }
+        return items;
+    }
+
+    /// <summary>Blank art: an empty placeholder with a name.</summary>
+    public static T Art<T>(string name) where T : UnityEngine.Object, new() => new T { name = name };
+
+    public static GameObject Prefab(GameObject go) => Engine.MakePrefab(go);
+
+    /// <summary>The Main Camera with its three AudioSource children (music, voices, effects).</summary>
+    public static GameObject MainCamera(Vector3 position, float size)
+    {
+        GameObject cam = Obj("Main Camera", null, "MainCamera");
+        cam.transform.position = position;
+        cam.AddComponent<Camera>().orthographicSize = size;
+        foreach (string source in new[] { "Music", "Voices", "Effects" })
+        {
+            Obj(source, cam).AddComponent<AudioSource>();
+        }
+        return cam;
+    }
+}
