@@ -124,7 +124,7 @@ public static class Commands
         }
         if (type == typeof(Collision2D))
         {
-            return new Collision2D { gameObject = other, collider = other.GetComponent<Collider2D>() };
+            return new Collision2D { gameObject = other };
         }
         return typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(type).Invoke(other, null);
     }

@@ -156,7 +156,6 @@ namespace StandIn
             {
                 frame++;
                 deltaTime = StepSeconds * Time.timeScale;
-                Time.time += deltaTime;
 
                 List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
                 foreach (GameObject g in Live(true))
@@ -326,7 +325,6 @@ namespace StandIn
                 Errors.Clear();
                 activeScene = string.Empty;
                 Time.timeScale = 1f;
-                Time.time = 0f;
                 keysDown.Clear();
                 fingerDown = false;
                 QuitRequested = false;

@@ -14,7 +14,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1f;
-        public static float time;
         public static float deltaTime => Engine.deltaTime;
     }
 
@@ -342,7 +341,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject;
-        public Collider2D collider;
     }
 
     public struct AnimatorStateInfo

@@ -132,6 +132,5 @@ namespace UnityEngine
         static readonly System.Random random = new System.Random();
 
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
     }
 }

@@ -56,7 +56,7 @@ public class LevelPlayTests : GameTest
         return ball;
     }
 
-    static int ActiveAmmo => Cannon.ammo.transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
+    static int ActiveAmmo => Enumerable.Range(0, 11).Count(i => Cannon.ammo.transform.GetChild(i).gameObject.activeSelf);
 
     [Fact]
     public void L1_Start_decodes_the_level_opens_tutorial_or_story_and_turns_to_the_cannon()

@@ -39,9 +39,14 @@ namespace Unity.IO.Compression
         }
 
         //
-        // Bytes written so far, at the start of the array given to the
-        // constructor.  Pending bits are not counted until flushed.
+        // The array given to the constructor, and how many bytes at its
+        // start are written.  Pending bits are not counted until flushed.
         //
+        public byte[] Bytes
+        {
+            get { return byteBuffer; }
+        }
+
         public int BytesWritten
         {
             get { return pos; }
