@@ -186,7 +186,7 @@ namespace StandIn
 
                 foreach (Coroutine c in coroutines.ToArray())
                 {
-                    if (c.owner == null || c.owner.doomed || !c.owner.gameObject.activeInHierarchy)
+                    if (c.owner == null || Doomed(c.owner) || !c.owner.gameObject.activeInHierarchy)
                     {
                         coroutines.Remove(c);
                     }
@@ -208,7 +208,7 @@ namespace StandIn
                 }
                 foreach (var inv in invokes.ToArray())
                 {
-                    if (inv.owner == null || inv.owner.doomed)
+                    if (inv.owner == null || Doomed(inv.owner))
                     {
                         invokes.Remove(inv);
                     }
@@ -367,7 +367,18 @@ namespace StandIn
             }
         }
 
-        static bool Runs(MonoBehaviour mb) => mb.enabled && !mb.doomed && !mb.destroyed && mb.gameObject.activeInHierarchy;
+        static bool Runs(MonoBehaviour mb) => mb.enabled && !Doomed(mb) && !mb.destroyed && mb.gameObject.activeInHierarchy;
+
+        /// <summary>Marked for destruction at the end of the frame, itself or through what it hangs under then.</summary>
+        internal static bool Doomed(Object o)
+        {
+            if (o.doomed)
+            {
+                return true;
+            }
+            GameObject go = o as GameObject ?? ((Component)o).gameObject;
+            return go.doomed || (go.transform.parent != null && Doomed(go.transform.parent.gameObject));
+        }
 
         internal static MethodInfo Method(Type type, string name)
         {
@@ -479,7 +490,7 @@ namespace StandIn
                 {
                     foreach (Component c in g.components.ToArray())
                     {
-                        if (c is MonoBehaviour mb && !mb.awoken && !mb.doomed)
+                        if (c is MonoBehaviour mb && !mb.awoken && !Doomed(mb))
                         {
                             mb.awoken = true;
                             Lifecycle(mb, "Awake");
@@ -567,19 +578,6 @@ namespace StandIn
                     return;
                 }
                 target.doomed = true;
-                if (target is GameObject go)
-                {
-                    List<GameObject> tree = new List<GameObject>();
-                    Collect(go, false, tree);
-                    foreach (GameObject g in tree)
-                    {
-                        g.doomed = true;
-                        foreach (Component c in g.components)
-                        {
-                            c.doomed = true;
-                        }
-                    }
-                }
                 destroyQueue.Add(target);
             }
         }

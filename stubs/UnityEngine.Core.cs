@@ -242,7 +242,7 @@ namespace UnityEngine
             foreach (GameObject g in Engine.Live(true))
             {
                 Collider2D c = g.GetComponent<Collider2D>();
-                if (c != null && c.enabled && !g.doomed)
+                if (c != null && c.enabled && !Engine.Doomed(g))
                 {
                     Vector3 s = g.transform.lossyScale;
                     Vector2 half = new Vector2(Math.Abs(c.Size.x * s.x) / 2, Math.Abs(c.Size.y * s.y) / 2);

@@ -124,7 +124,7 @@ namespace UnityEngine
             List<GameObject> found = new List<GameObject>();
             foreach (GameObject g in Engine.Live(true))
             {
-                if (g.tag == tag && !g.doomed)
+                if (g.tag == tag && !Engine.Doomed(g))
                 {
                     found.Add(g);
                 }
