@@ -65,7 +65,6 @@ public static class MainMenuScene
         {
             Make.Text("Text_Sound", menu.UI_Panel_Options_Menu, "SES"),
             Make.Text("Text_Music", menu.UI_Panel_Options_Menu, "MÜZİK"),
-            Make.Text("Text_Language", menu.UI_Panel_Options_Menu, "TR"),
             Make.Text("Text_Shop", menu.UI_Panel_Market_Menu, "DÜKKAN"),
         };
         language.static_Texts_First_Values = new string[language.static_Texts.Length];
