@@ -50,12 +50,7 @@ public static class LevelMakerScenes
         ui.UI_Sound_Ban_Icon = Make.Hidden("UI_Sound_Ban_Icon", ui.options_Banner);
 
         // The loading page and the bottom warning
-        maker.UI_Panel_Loading_Page = Make.Hidden("UI_Panel_Loading_Page", canvas);
-        maker.loading_Slider = Make.Slider("Loading_Slider", maker.UI_Panel_Loading_Page);
-        maker.loading_Progress = Make.Text("Loading_Progress", maker.UI_Panel_Loading_Page, "0%");
-        maker.loading_Info_Text = Make.Text("Loading_Info", maker.UI_Panel_Loading_Page, string.Empty);
-        maker.loading_RawImage = Make.Obj("Loading_Image", maker.UI_Panel_Loading_Page).AddComponent<RawImage>();
-        maker.loading_Pages = new[] { Make.Art<Sprite>("Loading_Page") };
+        Make.LoadingPage("UI_Panel_Loading_Page", canvas, maker);
         maker.warning_Bottom = Make.Hidden("warning_Bottom", canvas);
         maker.warning_Bottom.AddComponent<WarningPanel>();
         Make.Text("Text[SN]", maker.warning_Bottom, string.Empty);

@@ -78,13 +78,12 @@ public static class LevelPlayScene
         mini.text = new[] { Make.Text("mini_Info_Text", mini.mini_Info, string.Empty) };
 
         // Loading page, for UI_Ingame and LevelMaker alike
-        GameObject loading = Make.Hidden("Loading_Panel", canvas);
-        ui.Loading_Panel = maker.UI_Panel_Loading_Page = loading;
-        ui.loading_Slider = maker.loading_Slider = Make.Slider("Loading_Slider", loading);
-        ui.loading_Progress = maker.loading_Progress = Make.Text("Loading_Progress", loading, "0%");
-        ui.loading_Info_Text = maker.loading_Info_Text = Make.Text("Loading_Info", loading, string.Empty);
-        ui.loading_RawImage = maker.loading_RawImage = Make.Obj("Loading_Image", loading).AddComponent<RawImage>();
-        ui.loading_Pages = maker.loading_Pages = new[] { Make.Art<Sprite>("Loading_Page") };
+        ui.Loading_Panel = Make.LoadingPage("Loading_Panel", canvas, maker);
+        ui.loading_Slider = maker.loading_Slider;
+        ui.loading_Progress = maker.loading_Progress;
+        ui.loading_Info_Text = maker.loading_Info_Text;
+        ui.loading_RawImage = maker.loading_RawImage;
+        ui.loading_Pages = maker.loading_Pages;
         maker.warning_Bottom = Make.Hidden("warning_Bottom", canvas);
         maker.warning_Bottom.AddComponent<WarningPanel>();
         Make.Text("Text[SN]", maker.warning_Bottom, string.Empty);

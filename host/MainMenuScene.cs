@@ -86,13 +86,12 @@ public static class MainMenuScene
         menu.UI_Panel_Market_Right_Flag_Item_Prices = Prices(menu.UI_Panel_Market_Right_Flag_Item_Slots);
 
         // Loading page, for UI_Main_Menu and LevelMaker alike
-        GameObject loading = Make.Hidden("UI_Panel_Loading_Page", canvas);
-        menu.UI_Panel_Loading_Page = maker.UI_Panel_Loading_Page = loading;
-        menu.loading_Slider = maker.loading_Slider = Make.Slider("Loading_Slider", loading);
-        menu.loading_Progress = maker.loading_Progress = Make.Text("Loading_Progress", loading, "0%");
-        menu.loading_Info_Text = maker.loading_Info_Text = Make.Text("Loading_Info", loading, string.Empty);
-        menu.loading_RawImage = maker.loading_RawImage = Make.Obj("Loading_Image", loading).AddComponent<RawImage>();
-        menu.loading_Pages = maker.loading_Pages = new[] { Make.Art<Sprite>("Loading_Page") };
+        menu.UI_Panel_Loading_Page = Make.LoadingPage("UI_Panel_Loading_Page", canvas, maker);
+        menu.loading_Slider = maker.loading_Slider;
+        menu.loading_Progress = maker.loading_Progress;
+        menu.loading_Info_Text = maker.loading_Info_Text;
+        menu.loading_RawImage = maker.loading_RawImage;
+        menu.loading_Pages = maker.loading_Pages;
 
         // Sandbox levels: the list with its inactive example button, and the bottom warning
         maker.SandboxPanel = Make.Hidden("SandboxPanel", canvas);

@@ -57,6 +57,18 @@ public static class Make
 
     public static GameObject Prefab(GameObject go) => Engine.MakePrefab(go);
 
+    /// <summary>The loading page, with its slider, progress, info text and image, as LevelMaker reads it.</summary>
+    public static GameObject LoadingPage(string name, GameObject canvas, LevelMaker maker)
+    {
+        maker.UI_Panel_Loading_Page = Hidden(name, canvas);
+        maker.loading_Slider = Slider("Loading_Slider", maker.UI_Panel_Loading_Page);
+        maker.loading_Progress = Text("Loading_Progress", maker.UI_Panel_Loading_Page, "0%");
+        maker.loading_Info_Text = Text("Loading_Info", maker.UI_Panel_Loading_Page, string.Empty);
+        maker.loading_RawImage = Obj("Loading_Image", maker.UI_Panel_Loading_Page).AddComponent<RawImage>();
+        maker.loading_Pages = new[] { Art<Sprite>("Loading_Page") };
+        return maker.UI_Panel_Loading_Page;
+    }
+
     /// <summary>The Main Camera with its three AudioSource children (music, voices, effects).</summary>
     public static GameObject MainCamera(Vector3 position, float size)
     {
