@@ -32,7 +32,6 @@ namespace StandIn
 
         static readonly List<GameObject> sceneRoots = new List<GameObject>();
         static readonly List<GameObject> keptRoots = new List<GameObject>();
-        static readonly List<GameObject> prefabRoots = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour owner, string method, float left)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<(Object target, float left)> delayedDestroys = new List<(Object, float)>();
@@ -63,7 +62,6 @@ namespace StandIn
                     MarkDestroyed(root);
                 }
                 sceneRoots.Clear();
-                prefabRoots.Clear();
                 activeScene = name;
                 building = true;
                 try
@@ -87,7 +85,6 @@ namespace StandIn
             lock (Sync)
             {
                 sceneRoots.Remove(go);
-                prefabRoots.Add(go);
                 return go;
             }
         }
@@ -314,7 +311,6 @@ namespace StandIn
             {
                 sceneRoots.Clear();
                 keptRoots.Clear();
-                prefabRoots.Clear();
                 coroutines.Clear();
                 invokes.Clear();
                 delayedDestroys.Clear();

@@ -121,8 +121,12 @@ namespace UnityEngine
         {
             lock (Engine.Sync)
             {
-                Values[key] = value;
-                Save();
+                // The menu sets the language every frame: the file is written only when a value changes.
+                if (!Values.TryGetValue(key, out object old) || !Equals(old, value))
+                {
+                    Values[key] = value;
+                    Save();
+                }
             }
         }
 
