@@ -51,7 +51,10 @@ public static class Commands
 
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
-    /// <summary>The player moves a slider, flips a toggle or types into a field, and the scene's handler runs.</summary>
+    /// <summary>
+    /// The player moves a slider, flips a toggle or types into a field, and the scene's handler runs; or a
+    /// body gets the velocity that physics would give it (a falling or pushed part).
+    /// </summary>
     static void Set(GameObject control, string value)
     {
         if (control == null)
@@ -74,16 +77,22 @@ public static class Commands
             control.GetComponent<InputField>().text = value;
             Engine.Changed(control.GetComponent<InputField>());
         }
+        else if (control.GetComponent<Rigidbody2D>() != null)
+        {
+            string[] velocity = value.Split(',');
+            control.GetComponent<Rigidbody2D>().velocity = new Vector2(Number(velocity[0]), Number(velocity[1]));
+        }
     }
 
     /// <summary>
     /// Calls METHOD on the first component of the active object that has it, as a button calls its one target;
     /// contacts and animation events, which the engine's physics and animation would send, arrive the same way.
+    /// An object argument that is hidden, or on or under a disabled Button, can't be pressed: nothing happens.
     /// </summary>
     static void Tap(string objectName, string methodName, string argument)
     {
-        GameObject target = GameObject.Find(objectName);
-        if (target == null)
+        GameObject target = Engine.FindAny(objectName);
+        if (target == null || !target.activeInHierarchy)
         {
             Console.Error.WriteLine("no active object " + objectName);
             return;
@@ -95,7 +104,13 @@ public static class Commands
                 ParameterInfo[] parameters = m.GetParameters();
                 if (m.Name == methodName && parameters.Length == (argument == null ? 0 : 1))
                 {
-                    Engine.Do(() => m.Invoke(c, argument == null ? null : new[] { Argument(parameters[0].ParameterType, argument) }));
+                    object[] values = argument == null ? null : new[] { Argument(parameters[0].ParameterType, argument) };
+                    if (values != null && values[0] == null)
+                    {
+                        Console.Error.WriteLine(argument + " can't be pressed: it is hidden, disabled or not there");
+                        return;
+                    }
+                    Engine.Do(() => m.Invoke(c, values));
                     return;
                 }
             }
@@ -118,6 +133,10 @@ public static class Commands
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
         GameObject other = Engine.FindAny(text);
+        if (other == null || !other.activeInHierarchy || Disabled(other.transform))
+        {
+            return null;
+        }
         if (type == typeof(GameObject))
         {
             return other;
@@ -129,7 +148,13 @@ public static class Commands
         return typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(type).Invoke(other, null);
     }
 
-    /// <summary>The scene's name and each active object under the Canvas, indented, with its Text.</summary>
+    /// <summary>Whether the object or one above it is a Button that is not interactable.</summary>
+    static bool Disabled(Transform t) => t != null && ((t.GetComponent<Button>() != null && !t.GetComponent<Button>().interactable) || Disabled(t.parent));
+
+    /// <summary>
+    /// The scene's name and each active object under the Canvas, indented, with its Text; then the world: each
+    /// part, human (with its health) and ball with its place and z-angle, and the cannon's angle.
+    /// </summary>
     public static string Screen()
     {
         StringBuilder screen = new StringBuilder("== " + SceneManager.GetActiveScene().name + " ==\n");
@@ -137,6 +162,23 @@ public static class Commands
         if (canvas != null)
         {
             Print(canvas.transform, 0, screen);
+        }
+        foreach (GameObject go in Engine.Live(true))
+        {
+            if (go.GetComponent<Building_Part>() != null || go.GetComponent<Enemy_Script>() != null || go.GetComponent<Cannon_Ball>() != null)
+            {
+                Vector3 place = go.transform.position;
+                screen.Append(FormattableString.Invariant($"{go.name} at {place.x:0.##},{place.y:0.##} turned {go.transform.rotation.eulerAngles.z:0.#}"));
+                if (go.GetComponent<Enemy_Script>() != null)
+                {
+                    screen.Append(FormattableString.Invariant($" health {go.GetComponent<Enemy_Script>().health:0.#}"));
+                }
+                screen.Append('\n');
+            }
+            if (go.GetComponent<CannonScript>() != null)
+            {
+                screen.Append(FormattableString.Invariant($"cannon angle {go.GetComponent<CannonScript>().cannon_Angle:0.#}\n"));
+            }
         }
         return screen.ToString();
     }
@@ -148,6 +190,10 @@ public static class Commands
             return;
         }
         screen.Append(' ', depth * 2).Append(t.name);
+        if (t.GetComponent<Button>() != null && !t.GetComponent<Button>().interactable)
+        {
+            screen.Append(" (disabled)");
+        }
         Text text = t.GetComponent<Text>();
         if (text != null)
         {

@@ -84,6 +84,9 @@ public static class LevelPlayScene
         ui.loading_Info_Text = maker.loading_Info_Text;
         ui.loading_RawImage = maker.loading_RawImage;
         ui.loading_Pages = maker.loading_Pages;
+
+        // The sandbox list, from which Button_PlayOnline plays an online level, and the bottom warning
+        Make.SandboxList(canvas, maker);
         maker.warning_Bottom = Make.Hidden("warning_Bottom", canvas);
         maker.warning_Bottom.AddComponent<WarningPanel>();
         Make.Text("Text[SN]", maker.warning_Bottom, string.Empty);

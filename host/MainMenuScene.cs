@@ -93,19 +93,8 @@ public static class MainMenuScene
         menu.loading_RawImage = maker.loading_RawImage;
         menu.loading_Pages = maker.loading_Pages;
 
-        // Sandbox levels: the list with its inactive example button, and the bottom warning
-        maker.SandboxPanel = Make.Hidden("SandboxPanel", canvas);
-        maker.SandboxLevel_Button_List = Make.Obj("SandboxLevel_Button_List", maker.SandboxPanel);
-        maker.SandboxLevel_Button_List.AddComponent<RectTransform>();
-        GameObject example = Make.Hidden("Button_Example[SN]", maker.SandboxLevel_Button_List);
-        foreach (string text in new[] { "Text_levelIndex[SN]", "Text_levelName[SN]", "Text_like[SN]", "Text_levelKey[SN]" })
-        {
-            Make.Text(text, example, string.Empty);
-        }
-        foreach (string mark in new[] { "RawImage_Like[SN]", "RawImage_Played[SN]", "RawImage_Conquered[SN]" })
-        {
-            Make.Hidden(mark, example);
-        }
+        // Sandbox levels, and the bottom warning
+        Make.SandboxList(canvas, maker);
         maker.warning_Bottom = Make.Hidden("warning_Bottom", canvas);
         maker.warning_Bottom.AddComponent<WarningPanel>();
         Make.Text("Text[SN]", maker.warning_Bottom, string.Empty);

@@ -69,6 +69,23 @@ public static class Make
         return maker.UI_Panel_Loading_Page;
     }
 
+    /// <summary>The sandbox levels' panel: the list with its inactive example button, its texts and marks, as LevelMaker reads it.</summary>
+    public static void SandboxList(GameObject canvas, LevelMaker maker)
+    {
+        maker.SandboxPanel = Hidden("SandboxPanel", canvas);
+        maker.SandboxLevel_Button_List = Obj("SandboxLevel_Button_List", maker.SandboxPanel);
+        maker.SandboxLevel_Button_List.AddComponent<RectTransform>();
+        GameObject example = Hidden("Button_Example[SN]", maker.SandboxLevel_Button_List);
+        foreach (string text in new[] { "Text_levelIndex[SN]", "Text_levelName[SN]", "Text_like[SN]", "Text_levelKey[SN]" })
+        {
+            Text(text, example, string.Empty);
+        }
+        foreach (string mark in new[] { "RawImage_Like[SN]", "RawImage_Played[SN]", "RawImage_Conquered[SN]" })
+        {
+            Hidden(mark, example);
+        }
+    }
+
     /// <summary>The Main Camera with its three AudioSource children (music, voices, effects).</summary>
     public static GameObject MainCamera(Vector3 position, float size)
     {

@@ -89,12 +89,18 @@ namespace StandIn
             }
         }
 
-        /// <summary>The first object of that name in the loaded scene or kept across loads, active or not.</summary>
+        /// <summary>
+        /// The first object of that name (NAME@N: the Nth, from 1) in the loaded scene or kept across loads,
+        /// the active ones first, in the order the host's screen lists them.
+        /// </summary>
         public static GameObject FindAny(string name)
         {
+            string[] named = name.Split('@');
+            int n = named.Length > 1 ? int.Parse(named[1]) : 1;
             List<GameObject> live = Live(true);
-            live.AddRange(Live(false));
-            return live.Find(g => g.name == name);
+            live.AddRange(Live(false).FindAll(g => !g.activeInHierarchy));
+            List<GameObject> found = live.FindAll(g => g.name == named[0]);
+            return n >= 1 && n <= found.Count ? found[n - 1] : null;
         }
 
         public static Component[] Components(GameObject go) => go.components.ToArray();
@@ -441,7 +447,7 @@ namespace StandIn
         }
 
         /// <summary>The objects of the loaded scene, then the DontDestroyOnLoad ones, in hierarchy order.</summary>
-        internal static List<GameObject> Live(bool activeOnly)
+        public static List<GameObject> Live(bool activeOnly)
         {
             List<GameObject> found = new List<GameObject>();
             lock (Sync)

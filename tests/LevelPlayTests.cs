@@ -4,7 +4,9 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Firebase.Database;
 using GoogleMobileAds.Api;
 using Xunit;
 using BallType = CannonScript.CannonBallType;
@@ -21,9 +23,10 @@ public class LevelPlayTests : GameTest
     static Camera Cam => Camera.main;
     static AudioClip Voiced => Cam.transform.GetChild(1).GetComponent<AudioSource>().lastPlayed;
 
-    /// <summary>Taps level N on the menu (after the menu commands given); with turned, waits until LevelMaker has turned the camera to the cannon. Gives the events sent.</summary>
+    /// <summary>Taps level N, unlocked as a win of the one before does, on the menu (after the menu commands given); with turned, waits until LevelMaker has turned the camera to the cannon. Gives the events sent.</summary>
     static string Play(int level, bool turned = true, params string[] menu) => Events(() =>
     {
+        PlayerPrefs.SetInt("Level_Point" + level, 1);
         Launch();
         Do(menu);
         Do("Canvas UI_Button_Open_Level_Select_Menu");
@@ -188,8 +191,7 @@ public class LevelPlayTests : GameTest
         Assert.Equal(0.5f, wood.burn_Resistance);
         Assert.Equal(200, stone.durability);
 
-        wood.GetComponent<Rigidbody2D>().velocity = new Vector2(4, 0);
-        Do("Wood1(Clone) OnCollisionEnter2D Stone1(Clone)", "Wood1(Clone) OnCollisionEnter2D Soldier0(Clone)");
+        Do("set Wood1(Clone) 4,0", "Wood1(Clone) OnCollisionEnter2D Stone1(Clone)", "Wood1(Clone) OnCollisionEnter2D Soldier0(Clone)");
         Assert.Equal(185, stone.durability);
         Assert.Equal("Wood_Impact", Voiced.name);
         Assert.Equal(40, Get<Enemy_Script>("Soldier0(Clone)").health);
@@ -290,7 +292,7 @@ public class LevelPlayTests : GameTest
     }
 
     [Fact]
-    public void L10_The_ingame_menu_pauses_toggles_sound_and_leaves_by_the_quit_dialog()
+    public void L10_The_ingame_menu_pauses_toggles_sound_and_leaves_by_the_quit_dialog_also_for_online_play()
     {
         Play(0);
         Do("Canvas Button_Pause", "wait 1");
@@ -318,6 +320,13 @@ public class LevelPlayTests : GameTest
         Assert.Equal(1, Get<LevelMaker>("Canvas").level_No);
         Assert.True(Ui.UI_Music_Ban_Icon.activeSelf && Ui.UI_Sound_Ban_Icon.activeSelf);
         Assert.All(Enumerable.Range(0, 3), i => Assert.True(Cam.transform.GetChild(i).GetComponent<AudioSource>().mute));
+
+        string key = DefaultLevels.Keys()[0];
+        FirebaseDatabase.DefaultInstance.GetReference("SandboxLevels").Child("k1").SetRawJsonValueAsync(JsonUtility.ToJson(new RecordLevelToServer(key, "Kale", 0, 0, 0))).Wait();
+        string events = Events("Canvas Button_MainMenu_OpenSandPanel topnew", "Canvas Button_PlayOnline Button_Example[SN](Clone)", "Canvas Button_Agree_Quit", "wait 1.2");
+        Assert.Equal("Level Play Online", SceneManager.GetActiveScene().name);
+        Assert.Equal(key, Get<LevelMaker>("Canvas").level_Key);
+        Assert.Contains("level_played_sandbox", events);
 
         Do("Canvas Button_Market", "Canvas Button_Agree_Quit", "wait 1.2");
         Assert.NotNull(Get<UI_Main_Menu>("Canvas"));
