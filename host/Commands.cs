@@ -124,10 +124,6 @@ public static class Commands
         {
             return text;
         }
-        if (type.IsEnum)
-        {
-            return Enum.Parse(type, text);
-        }
         if (type.IsPrimitive)
         {
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);

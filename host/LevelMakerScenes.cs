@@ -66,7 +66,7 @@ public static class LevelMakerScenes
         GameObject victory = canvas.GetComponent<UI_Ingame>().panel_Victory;
         LevelMaker maker = canvas.GetComponent<LevelMaker>();
         maker.UI_Send_InputField = Make.Obj("InputField_Level_Name", victory).AddComponent<InputField>();
-        maker.UI_Send_Button = Make.Obj("Button_Send", victory);
+        Make.Obj("Button_Send", victory);
     }
 
     /// <summary>The online like button, on the game panel.</summary>

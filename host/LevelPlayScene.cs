@@ -38,11 +38,9 @@ public static class LevelPlayScene
         ui.UI_Ammo_RawImage.gameObject.AddComponent<Animator>();
         ui.UI_Ammo_Sprites = Make.Many(10, i => Make.Art<Texture>(BallTypes[i] + "_Ammo"));
         ui.UI_Ammo_RawImage.texture = ui.UI_Ammo_Sprites[0];
-        ui.UI_Ammo_Locked_Sprite = Make.Art<Texture>("Locked_Ammo");
         ui.ammo_Lock_Status = new bool[10];
-        ui.UI_Look_Button = Make.Obj("Button_Look", ui.Game_Panel);
         ui.UI_Look_Button_Sprites = new[] { Make.Art<Sprite>("Look_Castle"), Make.Art<Sprite>("Look_Cannon") };
-        ui.UI_Look_Button.AddComponent<Image>().sprite = ui.UI_Look_Button_Sprites[0];
+        Make.Obj("Button_Look", ui.Game_Panel).AddComponent<Image>().sprite = ui.UI_Look_Button_Sprites[0];
         ui.no_Ammo_Counter = Make.Text("no_Ammo_Counter", ui.Game_Panel, string.Empty);
         Make.Obj("Reward_Button_ExtraCannon[SN]", ui.Game_Panel);
         ui.options_Banner = Make.Obj("options_Banner", ui.Game_Panel);
@@ -144,7 +142,6 @@ public static class LevelPlayScene
         cannon.flag2.AddComponent<MeshRenderer>();
         cannon.flag_Materials = Make.Many(12, i => Make.Art<Material>("Flag" + i));
 
-        cannon.AS_music = cannon.cam.transform.GetChild(0).GetComponent<AudioSource>();
         cannon.AS_fx = cannon.cannon_Rotate_Pivot.AddComponent<AudioSource>();
         cannon.AS_fx2 = wheeler.wheel_Line_Renderer_Pivot.AddComponent<AudioSource>();
         cannon.cannon_Fire_Sounds = new[] { Make.Art<AudioClip>("Cannon_Fire") };
@@ -168,13 +165,11 @@ public static class LevelPlayScene
     {
         GameObject go = Make.Obj("Ball");
         go.AddComponent<Rigidbody2D>().mass = 2;
-        go.AddComponent<CircleCollider2D>().radius = 0.25f;
         Cannon_Ball ball = go.AddComponent<Cannon_Ball>();
         ball.cannon_Ball_Type_Objects = Make.Many(10, i => Make.Hidden(BallTypes[i] + "_Ball", go));
         ball.impact_Particles = Make.Many(10, i => Make.Hidden(BallTypes[i] + "_Impact", go));
         ball.poison_Effect_Area = Make.Hidden("Poison_Area", go);
         ball.poison_Effect_Area.AddComponent<Cannon_Posion_Area>();
-        ball.poison_Effect_Area.AddComponent<CircleCollider2D>().radius = 2;
         ball.iron_Ball_Damage_Factor = 1;
         ball.spike_Ball_Damage_Factor = 2;
         ball.fire_Ball_Damage_Factor = 1;

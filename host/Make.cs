@@ -35,12 +35,7 @@ public static class Make
         return t;
     }
 
-    public static Slider Slider(string name, GameObject parent, float value = 0f)
-    {
-        Slider s = Obj(name, parent).AddComponent<Slider>();
-        s.value = value;
-        return s;
-    }
+    public static Slider Slider(string name, GameObject parent) => Obj(name, parent).AddComponent<Slider>();
 
     public static T[] Many<T>(int count, Func<int, T> make)
     {

@@ -14,9 +14,7 @@ namespace GoogleMobileAds.Api
 
     public enum Gender
     {
-        Unknown,
-        Male,
-        Female
+        Male
     }
 
     public class AdRequest
@@ -71,8 +69,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     public class RewardBasedVideoAd
@@ -134,7 +130,7 @@ namespace GoogleMobileAds.Api
             EventHandler<Reward> rewarded = OnAdRewarded;
             if (rewarded != null)
             {
-                rewarded(this, new Reward { Type = "reward", Amount = 1 });
+                rewarded(this, new Reward());
             }
             Raise(OnAdClosed);
         }

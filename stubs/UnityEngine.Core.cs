@@ -17,9 +17,9 @@ namespace UnityEngine
         public static float deltaTime => Engine.deltaTime;
     }
 
-    public enum KeyCode { None, Space, D }
+    public enum KeyCode { Space, D }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
@@ -45,7 +45,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform { WindowsEditor, IPhonePlayer, Android, WebGLPlayer }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -293,9 +293,9 @@ namespace UnityEngine
         public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(p), Vector3.forward);
     }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
-    public enum RigidbodySleepMode2D { NeverSleep, StartAwake, StartAsleep }
+    public enum RigidbodySleepMode2D { NeverSleep, StartAwake }
 
     public class Rigidbody2D : Component
     {
@@ -334,8 +334,6 @@ namespace UnityEngine
 
     public class CircleCollider2D : Collider2D
     {
-        public float radius = 0.5f;
-        internal override Vector2 Size => new Vector2(radius * 2, radius * 2);
     }
 
     public class PolygonCollider2D : Collider2D

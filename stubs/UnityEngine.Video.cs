@@ -4,7 +4,7 @@ namespace UnityEngine.Video
 {
     public enum VideoSource { VideoClip, Url }
 
-    public enum VideoAudioOutputMode { None, AudioSource, Direct }
+    public enum VideoAudioOutputMode { AudioSource }
 
     public class VideoClip : Object { }
 

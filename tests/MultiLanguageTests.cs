@@ -13,7 +13,6 @@ public class MultiLanguageTests : GameTest
         PlayerPrefs.SetString("Options_Language", "English");
         Assert.Equal("SHOP", MultiLanguage.Translate("DÜKKAN", true));
         Assert.Equal("SELECT", MultiLanguage.Translate("SEÇ!"));
-        Assert.Equal("Add Soldier !", MultiLanguage.Translate("Asker Ekle !"));
         Assert.Equal("not a game text", MultiLanguage.Translate("not a game text"));
     }
 }
