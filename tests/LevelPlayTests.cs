@@ -322,7 +322,7 @@ public class LevelPlayTests : GameTest
         Assert.All(Enumerable.Range(0, 3), i => Assert.True(Cam.transform.GetChild(i).GetComponent<AudioSource>().mute));
 
         string key = DefaultLevels.Keys()[0];
-        FirebaseDatabase.DefaultInstance.GetReference("SandboxLevels").Child("k1").SetRawJsonValueAsync(JsonUtility.ToJson(new RecordLevelToServer(key, "Kale", 0, 0, 0))).Wait();
+        FirebaseDatabase.DefaultInstance.GetReference("SandboxLevels").Child("k1").SetRawJsonValueAsync(JsonUtility.ToJson(new RecordLevelToServer(key, "Kale", 0, 0, 0)));
         string events = Events("Canvas Button_MainMenu_OpenSandPanel topnew", "Canvas Button_PlayOnline Button_Example[SN](Clone)", "Canvas Button_Agree_Quit", "wait 1.2");
         Assert.Equal("Level Play Online", SceneManager.GetActiveScene().name);
         Assert.Equal(key, Get<LevelMaker>("Canvas").level_Key);
