@@ -51,9 +51,7 @@ public static class LevelMakerScenes
 
         // The loading page and the bottom warning
         Make.LoadingPage("UI_Panel_Loading_Page", canvas, maker);
-        maker.warning_Bottom = Make.Hidden("warning_Bottom", canvas);
-        maker.warning_Bottom.AddComponent<WarningPanel>();
-        Make.Text("Text[SN]", maker.warning_Bottom, string.Empty);
+        Make.WarningBottom(canvas, maker);
 
         // The parts and humans of the Level Play scene, numbered as DefaultLevels uses them
         LevelPlayScene.AddPartPrefabs(maker);

@@ -85,9 +85,7 @@ public static class LevelPlayScene
 
         // The sandbox list, from which Button_PlayOnline plays an online level, and the bottom warning
         Make.SandboxList(canvas, maker);
-        maker.warning_Bottom = Make.Hidden("warning_Bottom", canvas);
-        maker.warning_Bottom.AddComponent<WarningPanel>();
-        Make.Text("Text[SN]", maker.warning_Bottom, string.Empty);
+        Make.WarningBottom(canvas, maker);
 
         BuildCannon();
         AddPartPrefabs(maker);

@@ -95,9 +95,7 @@ public static class MainMenuScene
 
         // Sandbox levels, and the bottom warning
         Make.SandboxList(canvas, maker);
-        maker.warning_Bottom = Make.Hidden("warning_Bottom", canvas);
-        maker.warning_Bottom.AddComponent<WarningPanel>();
-        Make.Text("Text[SN]", maker.warning_Bottom, string.Empty);
+        Make.WarningBottom(canvas, maker);
     }
 
     static GameObject[] MarketSlots(string side, GameObject slider) => Make.Many(12, i =>

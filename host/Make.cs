@@ -81,6 +81,14 @@ public static class Make
         }
     }
 
+    /// <summary>The bottom warning with its text, as LevelMaker shows it.</summary>
+    public static void WarningBottom(GameObject canvas, LevelMaker maker)
+    {
+        maker.warning_Bottom = Hidden("warning_Bottom", canvas);
+        maker.warning_Bottom.AddComponent<WarningPanel>();
+        Text("Text[SN]", maker.warning_Bottom, string.Empty);
+    }
+
     /// <summary>The Main Camera with its three AudioSource children (music, voices, effects).</summary>
     public static GameObject MainCamera(Vector3 position, float size)
     {
