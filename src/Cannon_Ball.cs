@@ -124,9 +124,9 @@ public class Cannon_Ball : MonoBehaviour
         {
             if(explosion_Fuse_Timer > 5f)
             {
-                if(impact_Particles[8] != null)
+                if(impact_Particles[9] != null)
                 {
-                    Camera.main.transform.GetChild(1).GetComponent<AudioSource>().PlayOneShot(first_Touch_Material_Sounds[8]);
+                    Camera.main.transform.GetChild(1).GetComponent<AudioSource>().PlayOneShot(first_Touch_Material_Sounds[9]);
                     impact_Particles[9].transform.SetParent(null);
                     impact_Particles[9].gameObject.SetActive(true);
                 }

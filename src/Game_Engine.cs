@@ -73,7 +73,7 @@ public class Game_Engine : MonoBehaviour {
 				if (no_Ammo_Timer <= 5f) {
 					GetComponent<UI_Ingame> ().no_Ammo_Counter.text = Mathf.RoundToInt (no_Ammo_Timer).ToString ();
 				}
-				if (no_Ammo_Timer < 0f) {
+				if (no_Ammo_Timer < 0f && result != LevelResult.no_Ammo) {
 
 					result = LevelResult.no_Ammo;
 					

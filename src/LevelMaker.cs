@@ -7,6 +7,8 @@ using Firebase.Analytics;
 using Firebase.Database;
 using Unity.IO.Compression;
 using System.IO;
+using System.Threading.Tasks;
+using System.Globalization;
 
 
 public class LevelMaker : MonoBehaviour {
@@ -139,7 +141,7 @@ public class LevelMaker : MonoBehaviour {
                     {
                         Camera cam = Camera.main;
                         Vector3 rayWorldPosition = cam.ScreenToWorldPoint(Input.mousePosition);
-                        RaycastHit2D hit           = Physics2D.Raycast(rayWorldPosition, Input.mousePosition);
+                        RaycastHit2D hit           = Physics2D.Raycast(rayWorldPosition, Vector2.zero);
                         if (hit)
                         {
                             if (hit.collider.tag == "Human" || hit.collider.tag == "Building_Material")
@@ -338,9 +340,9 @@ public class LevelMaker : MonoBehaviour {
             Vector3 levelMaterial_Scale         = materials[i].transform.localScale;
 
             material_String = material_Type_String  + "#" + material_Type_Int.ToString() + "#" +
-                              levelMaterial_Position.x + "#" + levelMaterial_Position.y + "#" + levelMaterial_Position.z + "#" +
-                              levelMaterial_Rotation.x + "#" + levelMaterial_Rotation.y + "#" + levelMaterial_Rotation.z + "#" +
-                              levelMaterial_Scale.x + "#" + levelMaterial_Scale.y + "#" + levelMaterial_Scale.z;
+                              levelMaterial_Position.x.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Position.y.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Position.z.ToString(CultureInfo.InvariantCulture) + "#" +
+                              levelMaterial_Rotation.x.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Rotation.y.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Rotation.z.ToString(CultureInfo.InvariantCulture) + "#" +
+                              levelMaterial_Scale.x.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Scale.y.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Scale.z.ToString(CultureInfo.InvariantCulture);
             
             decodedMaterials += material_String + "|";
         }
@@ -371,9 +373,9 @@ public class LevelMaker : MonoBehaviour {
             Vector3 levelMaterial_Scale         = humans[i].transform.localScale;
 
             material_String = material_Type_String + "#" + material_Type_Int.ToString() + "#" +
-                              levelMaterial_Position.x + "#" + levelMaterial_Position.y + "#" + levelMaterial_Position.z + "#" +
-                              levelMaterial_Rotation.x + "#" + levelMaterial_Rotation.y + "#" + levelMaterial_Rotation.z + "#" +
-                              levelMaterial_Scale.x + "#" + levelMaterial_Scale.y + "#" + levelMaterial_Scale.z;
+                              levelMaterial_Position.x.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Position.y.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Position.z.ToString(CultureInfo.InvariantCulture) + "#" +
+                              levelMaterial_Rotation.x.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Rotation.y.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Rotation.z.ToString(CultureInfo.InvariantCulture) + "#" +
+                              levelMaterial_Scale.x.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Scale.y.ToString(CultureInfo.InvariantCulture) + "#" + levelMaterial_Scale.z.ToString(CultureInfo.InvariantCulture);
 
             decodedMaterials += material_String + "|";
         }
@@ -402,7 +404,7 @@ public class LevelMaker : MonoBehaviour {
             _level_Name = level_Name;
         }
 
-        decodedLevel = decodedMaterials + "?" + cannon_Ball_Coun_Text.text + "?" + cameraSizeY + "?" + selectedCannonCount + "?" + _level_Name + "?" + background_Type + "?" + music_Type + "?" + decoration_Type;
+        decodedLevel = decodedMaterials + "?" + cannon_Ball_Coun_Text.text + "?" + cameraSizeY.ToString(CultureInfo.InvariantCulture) + "?" + selectedCannonCount + "?" + _level_Name + "?" + background_Type + "?" + music_Type + "?" + decoration_Type;
 
         string encodedLevel = Compress(decodedLevel);
         PlayerPrefs.SetString("EncodedLevel", encodedLevel);
@@ -422,7 +424,7 @@ public class LevelMaker : MonoBehaviour {
         }
         string[] decodedMaterials           = encodedLevelSubs[0].Split(char.Parse("|"));
         int ammoCount                       = int.Parse(encodedLevelSubs[1]);
-        float cameraSize                    = float.Parse(encodedLevelSubs[2]);
+        float cameraSize                    = float.Parse(encodedLevelSubs[2], CultureInfo.InvariantCulture);
         int selectedCannonCount             = int.Parse(encodedLevelSubs[3]);
         string levelName                    = encodedLevelSubs[4];
         int background_Type                 = int.Parse(encodedLevelSubs[5]);
@@ -438,9 +440,9 @@ public class LevelMaker : MonoBehaviour {
             }
             string materialType         = materialProperties[0];
             int materialNo              = int.Parse(materialProperties[1]);
-            Vector3 materialPosition     = new Vector3(float.Parse(materialProperties[2]), float.Parse(materialProperties[3]), float.Parse(materialProperties[4]));
-            Vector3 materialRotation     = new Vector3(float.Parse(materialProperties[5]), float.Parse(materialProperties[6]), float.Parse(materialProperties[7]));
-            Vector3 materialScale        = new Vector3(float.Parse(materialProperties[8]), float.Parse(materialProperties[9]), float.Parse(materialProperties[10]));
+            Vector3 materialPosition     = new Vector3(float.Parse(materialProperties[2], CultureInfo.InvariantCulture), float.Parse(materialProperties[3], CultureInfo.InvariantCulture), float.Parse(materialProperties[4], CultureInfo.InvariantCulture));
+            Vector3 materialRotation     = new Vector3(float.Parse(materialProperties[5], CultureInfo.InvariantCulture), float.Parse(materialProperties[6], CultureInfo.InvariantCulture), float.Parse(materialProperties[7], CultureInfo.InvariantCulture));
+            Vector3 materialScale        = new Vector3(float.Parse(materialProperties[8], CultureInfo.InvariantCulture), float.Parse(materialProperties[9], CultureInfo.InvariantCulture), float.Parse(materialProperties[10], CultureInfo.InvariantCulture));
             if (materialType == "Wood")
             {
                 Instantiate_Part(prefab_Wood, materialNo, materialPosition, materialRotation);
@@ -725,7 +727,7 @@ public class LevelMaker : MonoBehaviour {
                     DataSnapshot snapshot = task2.Result;
                     Prepare_Sandbox_Levels(snapshot);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
         if (sandbox_List_Type == SandboxLevelListType.mostLiked50)
         {
@@ -740,7 +742,7 @@ public class LevelMaker : MonoBehaviour {
                     DataSnapshot snapshot = task2.Result;
                     Prepare_Sandbox_Levels(snapshot);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
         if (sandbox_List_Type == SandboxLevelListType.mostConquered50)
         {
@@ -755,7 +757,7 @@ public class LevelMaker : MonoBehaviour {
                     DataSnapshot snapshot = task2.Result;
                     Prepare_Sandbox_Levels(snapshot);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
         if (sandbox_List_Type == SandboxLevelListType.unConquered50)
         {
@@ -770,7 +772,7 @@ public class LevelMaker : MonoBehaviour {
                     DataSnapshot snapshot = task2.Result;
                     Prepare_Sandbox_Levels(snapshot);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
     }
 
@@ -881,7 +883,7 @@ public class LevelMaker : MonoBehaviour {
                 print(json);
                 reference.Child("SandboxLevels").Child(key).SetRawJsonValueAsync(json);
             }
-        });
+        }, TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     public void Button_Like_Level(GameObject l)
@@ -906,7 +908,7 @@ public class LevelMaker : MonoBehaviour {
                 {
                     if (task.IsFaulted)
                     {
-                        Debug.Log("ERROR" + task.Result);
+                        Debug.Log("ERROR" + task.Exception);
                     }
                     else if (task.IsCompleted)
                     {
@@ -923,7 +925,7 @@ public class LevelMaker : MonoBehaviour {
                             }
                         }
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             else
             {
@@ -939,7 +941,7 @@ public class LevelMaker : MonoBehaviour {
                 {
                     if (task.IsFaulted)
                     {
-                        Debug.Log("ERROR" + task.Result);
+                        Debug.Log("ERROR" + task.Exception);
                     }
                     else if (task.IsCompleted)
                     {
@@ -956,7 +958,7 @@ public class LevelMaker : MonoBehaviour {
                             }
                         }
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             else
             {
@@ -971,7 +973,7 @@ public class LevelMaker : MonoBehaviour {
                 {
                     if (task.IsFaulted)
                     {
-                        Debug.Log("ERROR" + task.Result);
+                        Debug.Log("ERROR" + task.Exception);
                     }
                     else if (task.IsCompleted)
                     {
@@ -988,7 +990,7 @@ public class LevelMaker : MonoBehaviour {
                             }
                         }
                     }
-                });
+                }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             else
             {

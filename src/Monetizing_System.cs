@@ -109,7 +109,7 @@ public class Monetizing_System : MonoBehaviour, IStoreListener
 
 
             //Unity:
-            if (Advertisement.IsReady())
+            if (Advertisement.IsReady("rewardedVideo"))
             {
                 Advertisement.Show("rewardedVideo", new ShowOptions() { resultCallback = Unity_Rewarded_Ad_Event_Handler });
             }
@@ -174,6 +174,11 @@ public class Monetizing_System : MonoBehaviour, IStoreListener
 
     private void RequestInterstitial_Admob()
     {
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
+
         // Create an interstitial.
         interstitial = new InterstitialAd(interstitialId);
 

@@ -163,8 +163,8 @@ public class StaticField : MonoBehaviour
 
     /// <summary>
     /// Walks the level slots from 0. It fills each empty local slot from the RemoteSettings key
-    /// "Level_" plus the index, and stops at the first empty slot whose remote value is null. The
-    /// menu's page limit is then recomputed from how far it got.
+    /// "Level_" plus the index, and stops at the first empty slot whose remote value is null or
+    /// empty. The menu's page limit is then recomputed from how far it got.
     /// </summary>
     void HandleRemoteUpdate()
     {
@@ -176,7 +176,7 @@ public class StaticField : MonoBehaviour
             if (PlayerPrefs.GetString("Play_Level_Encoded_Key" + i) == string.Empty
                 || PlayerPrefs.GetString("Play_Level_Encoded_Key" + i) == null)
             {
-                if (RemoteSettings.GetString("Level_"+i.ToString()) != null)
+                if (!string.IsNullOrEmpty(RemoteSettings.GetString("Level_"+i.ToString())))
                 {
                     PlayerPrefs.SetString("Play_Level_Encoded_Key" + i, RemoteSettings.GetString("Level_" + i.ToString()));
                 }
@@ -185,10 +185,10 @@ public class StaticField : MonoBehaviour
                     break;
                 }
             }
-            else
+            else if (!string.IsNullOrEmpty(RemoteSettings.GetString("Level_" + i.ToString())))
             {
                 // A slot that already holds a value is replaced by the remote value for the same
-                // index.
+                // index, when there is one.
                 PlayerPrefs.SetString("Play_Level_Encoded_Key" + i, RemoteSettings.GetString("Level_" + i.ToString()));
             }
             

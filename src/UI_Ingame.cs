@@ -240,6 +240,8 @@ public class UI_Ingame : MonoBehaviour
         Game_Panel.SetActive(true);
         Pause_Panel.SetActive(false);
 
+        Time.timeScale = 1;
+
         PlayAudio_FX(ButtonClick_Normal);
     }
 

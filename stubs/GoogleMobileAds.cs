@@ -167,5 +167,11 @@ namespace GoogleMobileAds.Api
         {
             loaded = false;
         }
+
+        /// <summary>Releases the interstitial; it no longer shows.</summary>
+        public void Destroy()
+        {
+            loaded = false;
+        }
     }
 }

@@ -41,6 +41,8 @@ namespace StandIn
         static readonly Dictionary<Object, Action> changeHandlers = new Dictionary<Object, Action>(ReferenceEqualityComparer.Instance);
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly PoolScheduler pool = new PoolScheduler();
+        static readonly MainThreadContext mainThread = new MainThreadContext();
+        [ThreadStatic] static bool onPool;
         static bool building;
         static int frame;
 
@@ -187,6 +189,17 @@ namespace StandIn
                     }
                 }
 
+                Action[] posted;
+                lock (mainThread.posted)
+                {
+                    posted = mainThread.posted.ToArray();
+                    mainThread.posted.Clear();
+                }
+                foreach (Action callback in posted)
+                {
+                    callback();
+                }
+
                 foreach (Coroutine c in coroutines.ToArray())
                 {
                     if (c.owner == null || Doomed(c.owner) || !c.owner.gameObject.activeInHierarchy)
@@ -278,16 +291,49 @@ namespace StandIn
         }
 
         /// <summary>
-        /// Runs script code as the engine does: continuations that it attaches with ContinueWith run on a
-        /// pool thread, counted so that Settle can wait for them; an exception is reported and the frame goes on.
+        /// Runs script code as the engine does, on the main thread: continuations that it attaches with
+        /// ContinueWith run on a pool thread, counted so that Settle can wait for them, unless they ask for the
+        /// main thread's SynchronizationContext, which runs them in the next frame after Update; an exception
+        /// is reported and the frame goes on.
         /// </summary>
         public static void Do(Action action)
         {
+            SynchronizationContext outer = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(mainThread);
             Task task = new Task(action);
-            task.RunSynchronously(pool);
+            try
+            {
+                task.RunSynchronously(pool);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(outer);
+            }
             if (task.Exception != null)
             {
                 Report(task.Exception.InnerException);
+            }
+        }
+
+        /// <summary>As Unity does, the engine's objects refuse calls from other threads.</summary>
+        internal static void MainThreadOnly(string member)
+        {
+            if (onPool)
+            {
+                throw new InvalidOperationException(member + " can only be called from the main thread.");
+            }
+        }
+
+        sealed class MainThreadContext : SynchronizationContext
+        {
+            internal readonly List<Action> posted = new List<Action>();
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                lock (posted)
+                {
+                    posted.Add(() => callback(state));
+                }
             }
         }
 
@@ -300,7 +346,9 @@ namespace StandIn
                 Interlocked.Increment(ref pending);
                 ThreadPool.UnsafeQueueUserWorkItem(_ =>
                 {
+                    onPool = true;
                     TryExecuteTask(task);
+                    onPool = false;
                     Interlocked.Decrement(ref pending);
                 }, null);
             }
@@ -322,6 +370,7 @@ namespace StandIn
                 delayedDestroys.Clear();
                 destroyQueue.Clear();
                 loads.Clear();
+                mainThread.posted.Clear();
                 builders.Clear();
                 changeHandlers.Clear();
                 Errors.Clear();
@@ -627,6 +676,7 @@ namespace StandIn
 
         internal static T Instantiate<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
         {
+            MainThreadOnly("Instantiate");
             lock (Sync)
             {
                 GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;

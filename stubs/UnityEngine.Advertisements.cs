@@ -18,7 +18,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool IsReady()
+        public static bool IsReady(string placementId)
         {
             return true;
         }

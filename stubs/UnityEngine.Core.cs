@@ -119,6 +119,7 @@ namespace UnityEngine
 
         static void Set(string key, object value)
         {
+            Engine.MainThreadOnly("PlayerPrefs.Set");
             lock (Engine.Sync)
             {
                 // The menu sets the language every frame: the file is written only when a value changes.

@@ -57,6 +57,7 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            Engine.MainThreadOnly("SetActive");
             if (active == value)
             {
                 return;
@@ -70,6 +71,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
+            Engine.MainThreadOnly("GetComponent");
             foreach (Component c in components)
             {
                 if (c is T t && !c.destroyed)

@@ -1,6 +1,8 @@
 // K1-K4, O1, O2: the Level Maker, the Level Tester and Level Play Online, played through the host's typed
 // lines from the Main Menu; then the rules they rest on.
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using Firebase.Database;
 using StandIn;
@@ -179,8 +181,13 @@ public class LevelMakerTests : GameTest
     }
 
     [Fact]
-    public void ACastleMadeInTheMakerStandsInTheTesterWhereItWasPut()
+    public void ACastleMadeInTheMakerStandsInTheTesterWhereItWasPut_also_made_where_commas_mark_decimals()
     {
+        CultureInfo machine = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
         OpenMaker();
         Do("Canvas Button_Material_Menu", "Canvas Button_Select_Material Wood,1", "touch 960 540", "touch 1000 300", "lift", "Canvas Button_Rotate_Right", "Canvas Button_Accept_Placement");
         Place("Stone,0", 1300, 200);
@@ -191,7 +198,10 @@ public class LevelMakerTests : GameTest
         Vector3[] places = made.Select(t => t.position).ToArray();
         Vector3[] turns = made.Select(t => t.localEulerAngles).ToArray();
 
-        Do("Canvas Button_Test", "Canvas Button_Accept_Quit", "wait 2");
+        Do("Canvas Button_Test", "Canvas Button_Accept_Quit");
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Do("wait 2");
+        CultureInfo.CurrentCulture = machine;
 
         Assert.Equal("Level Tester", Scene);
         for (int i = 0; i < parts.Length; i++)
@@ -225,6 +235,20 @@ public class LevelMakerTests : GameTest
         Assert.Equal(upload.Key, listed.transform.Find("Text_levelIndex[SN]").GetComponent<Text>().text);
         Assert.Equal("Kale", listed.transform.Find("Text_levelName[SN]").GetComponent<Text>().text);
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void An_upload_whose_query_fails_says_so_and_can_be_sent_again()
+    {
+        MakeAndTest();
+        Do(Win);
+        Engine.DatabasePath = Path.GetTempFileName();
+        File.WriteAllText(Engine.DatabasePath, "not json");
+
+        Do("set InputField_Level_Name Kale", "Canvas Record_Level_To_Server Button_Send");
+
+        File.Delete(Engine.DatabasePath);
+        Assert.True(Shown("Button_Send") && Shown("warning_Bottom"));
     }
 
     [Fact]

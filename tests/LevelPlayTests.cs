@@ -302,6 +302,8 @@ public class LevelPlayTests : GameTest
         Do("Canvas Button_Unpause");
         Assert.Equal(1, Time.timeScale);
         Assert.True(Ui.Game_Panel.activeSelf);
+        Do("Canvas Button_Pause", "Canvas Button_Close");
+        Assert.Equal(1, Time.timeScale);
 
         Do("Canvas Button_Options", "wait 1");
         Assert.Equal(1, Ui.options_Banner.transform.localScale.y);
@@ -395,7 +397,7 @@ public class LevelPlayTests : GameTest
         string events = Events("wait 5.1");
         Assert.True(Ui.panel_No_Ball_Defeat.activeInHierarchy);
         Assert.False(Ui.Game_Panel.activeSelf);
-        Assert.Contains("level_result_no_cannonball level_name=level_0", events);
+        Assert.Single(events.Split('\n'), line => line.Contains("level_result_no_cannonball level_name=level_0"));
 
         Do("key Space");
         Assert.Equal(1, Game.ammo_Count);

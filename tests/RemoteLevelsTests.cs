@@ -27,4 +27,16 @@ public class RemoteLevelsTests : GameTest
         Assert.Equal(keys[20], Get<LevelMaker>("Canvas").level_Key);
         Assert.Equal("Istanbul Yolcusu Kalmasın", Get<UI_Ingame>("Canvas").level_Name_Text.text);
     }
+
+    [Fact]
+    public void A_remote_set_without_a_stored_level_keeps_it()
+    {
+        Launch();
+        string[] keys = DefaultLevels.Keys();
+        Do("remote Level_0 " + keys[1]);
+
+        Assert.Equal(keys[1], PlayerPrefs.GetString("Play_Level_Encoded_Key0"));
+        Assert.Equal(keys[1], PlayerPrefs.GetString("Play_Level_Encoded_Key1"));
+        Assert.Equal(keys[19], PlayerPrefs.GetString("Play_Level_Encoded_Key19"));
+    }
 }
