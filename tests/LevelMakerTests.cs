@@ -181,7 +181,7 @@ public class LevelMakerTests : GameTest
     }
 
     [Fact]
-    public void ACastleMadeInTheMakerStandsInTheTesterWhereItWasPut_also_made_where_commas_mark_decimals()
+    public void ACastleMadeInTheMakerStandsInTheTesterWhereItWasPutAlsoWhenMadeWhereCommasMarkDecimals()
     {
         CultureInfo machine = CultureInfo.CurrentCulture;
         CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
@@ -238,7 +238,7 @@ public class LevelMakerTests : GameTest
     }
 
     [Fact]
-    public void An_upload_whose_query_fails_says_so_and_can_be_sent_again()
+    public void AnUploadWhoseQueryFailsSaysSoAndCanBeSentAgain()
     {
         MakeAndTest();
         Do(Win);
