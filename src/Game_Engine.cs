@@ -35,9 +35,6 @@ public class Game_Engine : MonoBehaviour {
 		civil_Death
 	}
 
-	private class Dictionary {
-	}
-
 	// Use this for initialization
 	void Start () {
 	}
