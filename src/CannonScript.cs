@@ -115,15 +115,15 @@ public class CannonScript : MonoBehaviour
                 if (Input.GetTouch(0).phase == TouchPhase.Began)
                 {
                     float x, y;
-                    x = (float)(Input.GetTouch(0).position.x / (Screen.width / 2) - 1f);
-                    y = (float)(Input.GetTouch(0).position.y / (Screen.height / 2) - 1f);
+                    x = Input.GetTouch(0).position.x / (Screen.width / 2) - 1f;
+                    y = Input.GetTouch(0).position.y / (Screen.height / 2) - 1f;
                     touch_Rotate_First_Pos = new Vector2(x, y);
                 }
                 else if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Stationary)
                 {
                     float x, y;
-                    x = (float)(Input.GetTouch(0).position.x / (Screen.width / 2) - 1f);
-                    y = (float)(Input.GetTouch(0).position.y / (Screen.height / 2) - 1f);
+                    x = Input.GetTouch(0).position.x / (Screen.width / 2) - 1f;
+                    y = Input.GetTouch(0).position.y / (Screen.height / 2) - 1f;
 
                     touch_Rotate_Current_Pos = new Vector2(x, y);
 
@@ -145,15 +145,15 @@ public class CannonScript : MonoBehaviour
             if (Input.GetMouseButtonDown(0))
             {
                 float x, y;
-                x = (float)(Input.mousePosition.x / (Screen.width / 2) - 1f);
-                y = (float)(Input.mousePosition.y / (Screen.height / 2) - 1f);
+                x = Input.mousePosition.x / (Screen.width / 2) - 1f;
+                y = Input.mousePosition.y / (Screen.height / 2) - 1f;
                 touch_Rotate_First_Pos = new Vector2(x, y);
             }
             if (Input.GetMouseButton(0))
             {
                 float x, y;
-                x = (float)(Input.mousePosition.x / (Screen.width / 2) - 1f);
-                y = (float)(Input.mousePosition.y / (Screen.height / 2) - 1f);
+                x = Input.mousePosition.x / (Screen.width / 2) - 1f;
+                y = Input.mousePosition.y / (Screen.height / 2) - 1f;
 
                 touch_Rotate_Current_Pos = new Vector2(x, y);
 
