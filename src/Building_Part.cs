@@ -193,24 +193,24 @@ public class Building_Part : MonoBehaviour
     {
         if (collision.gameObject.tag == "Building_Material")
         {
-            float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).magnitude;
-            float n = GetComponent<Rigidbody2D>().mass;
-            float d = ((a * n) * .5f) * .25f;
-            Debug.Log("Speed: " + a + " | " + collision.gameObject.name + "Recieved Damage: " + d);
+            float speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).magnitude;
+            float mass = GetComponent<Rigidbody2D>().mass;
+            float damage = ((speed * mass) * .5f) * .25f;
+            Debug.Log("Speed: " + speed + " | " + collision.gameObject.name + "Recieved Damage: " + damage);
 
-            collision.gameObject.GetComponent<Building_Part>().durability -= d;
-            if (d > 10f)
+            collision.gameObject.GetComponent<Building_Part>().durability -= damage;
+            if (damage > 10f)
             {
                 Sound_Play_Material_Impact();
             }
         }
         if(collision.gameObject.tag == "Human")
         {
-            float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).magnitude;
-            float n = GetComponent<Rigidbody2D>().mass;
-            float d = ((a * n) * .5f) * 1f;
+            float speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).magnitude;
+            float mass = GetComponent<Rigidbody2D>().mass;
+            float damage = ((speed * mass) * .5f) * 1f;
 
-            collision.gameObject.GetComponent<Enemy_Script>().health -= d;
+            collision.gameObject.GetComponent<Enemy_Script>().health -= damage;
         }
 
     }

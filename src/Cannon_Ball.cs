@@ -197,21 +197,21 @@ public class Cannon_Ball : MonoBehaviour
         {
             if (collision.gameObject.tag == "Building_Material")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * (1 + wood_Ball_Damage_Factor));
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * (1 + wood_Ball_Damage_Factor));
 
-                collision.gameObject.GetComponent<Building_Part>().durability -= d;
-                Play_First_Touch_Sound(collision.gameObject.tag, d);
+                collision.gameObject.GetComponent<Building_Part>().durability -= damage;
+                Play_First_Touch_Sound(collision.gameObject.tag, damage);
             }
             if (collision.gameObject.tag == "Human")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * (1 + wood_Ball_Damage_Factor));
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * (1 + wood_Ball_Damage_Factor));
 
-                collision.gameObject.GetComponent<Enemy_Script>().health -= d;
-                Play_First_Touch_Sound(collision.gameObject.tag, d);
+                collision.gameObject.GetComponent<Enemy_Script>().health -= damage;
+                Play_First_Touch_Sound(collision.gameObject.tag, damage);
             }
 
 
@@ -221,21 +221,21 @@ public class Cannon_Ball : MonoBehaviour
 
             if (collision.gameObject.tag == "Building_Material")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * (1 + iron_Ball_Damage_Factor));
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * (1 + iron_Ball_Damage_Factor));
 
-                collision.gameObject.GetComponent<Building_Part>().durability -= d;
-                Play_First_Touch_Sound(collision.gameObject.tag, d);
+                collision.gameObject.GetComponent<Building_Part>().durability -= damage;
+                Play_First_Touch_Sound(collision.gameObject.tag, damage);
             }
             if (collision.gameObject.tag == "Human")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * (1 + iron_Ball_Damage_Factor));
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * (1 + iron_Ball_Damage_Factor));
 
-                collision.gameObject.GetComponent<Enemy_Script>().health -= d;
-                Play_First_Touch_Sound(collision.gameObject.tag, d);
+                collision.gameObject.GetComponent<Enemy_Script>().health -= damage;
+                Play_First_Touch_Sound(collision.gameObject.tag, damage);
             }
         }
         if (cannon_Ball_Type == CannonBallType.spike_Ball)
@@ -249,11 +249,11 @@ public class Cannon_Ball : MonoBehaviour
 
             if (collision.gameObject.tag == "Building_Material")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * (1 + spike_Ball_Damage_Factor));
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * (1 + spike_Ball_Damage_Factor));
 
-                collision.gameObject.GetComponent<Building_Part>().durability -= d;
+                collision.gameObject.GetComponent<Building_Part>().durability -= damage;
                 pin_Object = new GameObject();
                 pin_Object.transform.SetParent(collision.gameObject.transform.root);
                 pin_Object.transform.position = transform.position;
@@ -276,21 +276,21 @@ public class Cannon_Ball : MonoBehaviour
         {
             if (collision.gameObject.tag == "Building_Material")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * fire_Ball_Damage_Factor);
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * fire_Ball_Damage_Factor);
 
-                collision.gameObject.GetComponent<Building_Part>().durability -= d;
-                Play_First_Touch_Sound(collision.gameObject.tag, d);
+                collision.gameObject.GetComponent<Building_Part>().durability -= damage;
+                Play_First_Touch_Sound(collision.gameObject.tag, damage);
             }
             if (collision.gameObject.tag == "Human")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * 1);
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * 1);
 
-                collision.gameObject.GetComponent<Enemy_Script>().health -= d;
-                Play_First_Touch_Sound(collision.gameObject.tag, d);
+                collision.gameObject.GetComponent<Enemy_Script>().health -= damage;
+                Play_First_Touch_Sound(collision.gameObject.tag, damage);
             }
             if (impact_Particles[3] != null)
             {
@@ -371,19 +371,19 @@ public class Cannon_Ball : MonoBehaviour
         {
             if (collision.gameObject.tag == "Building_Material")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * 1);
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * 1);
 
-                collision.gameObject.GetComponent<Building_Part>().durability -= d;
+                collision.gameObject.GetComponent<Building_Part>().durability -= damage;
             }
             if (collision.gameObject.tag == "Human")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * 1);
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * 1);
 
-                collision.gameObject.GetComponent<Enemy_Script>().health -= d;
+                collision.gameObject.GetComponent<Enemy_Script>().health -= damage;
             }
             if (!detonated)
             {
@@ -403,21 +403,21 @@ public class Cannon_Ball : MonoBehaviour
 
             if (collision.gameObject.tag == "Building_Material")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * 1);
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * 1);
 
-                collision.gameObject.GetComponent<Building_Part>().durability -= d;
-                Play_First_Touch_Sound(collision.gameObject.tag, d);
+                collision.gameObject.GetComponent<Building_Part>().durability -= damage;
+                Play_First_Touch_Sound(collision.gameObject.tag, damage);
             }
             if (collision.gameObject.tag == "Human")
             {
-                float a = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
-                float n = GetComponent<Rigidbody2D>().mass;
-                float d = (((a * n) * .5f) * 1);
+                float sqr_Speed = (GetComponent<Rigidbody2D>().velocity - collision.gameObject.GetComponent<Rigidbody2D>().velocity).sqrMagnitude;
+                float mass = GetComponent<Rigidbody2D>().mass;
+                float damage = (((sqr_Speed * mass) * .5f) * 1);
 
-                collision.gameObject.GetComponent<Enemy_Script>().health -= d;
-                Play_First_Touch_Sound(collision.gameObject.tag, d);
+                collision.gameObject.GetComponent<Enemy_Script>().health -= damage;
+                Play_First_Touch_Sound(collision.gameObject.tag, damage);
             }
 
         }
