@@ -713,7 +713,6 @@ public class LevelMaker : MonoBehaviour {
     void Initialize_Sandbox_Levels()
     {
         int levelCount = 50;
-        DatabaseReference reference = FirebaseDatabase.DefaultInstance.RootReference;
         if (sandbox_List_Type == SandboxLevelListType.new50)
         {
             FirebaseDatabase.DefaultInstance.GetReference("SandboxLevels").LimitToLast(levelCount).GetValueAsync().ContinueWith(task2 =>
@@ -837,10 +836,10 @@ public class LevelMaker : MonoBehaviour {
 
     public void Button_Select_SandBox_Game(GameObject clickedButton)
     {
-        string _levelKey  = clickedButton.transform.Find("Text_levelKey[SN]").GetComponent<Text>().text;
-        string _levelKey2 = clickedButton.transform.Find("Text_levelIndex[SN]").GetComponent<Text>().text; 
+        string _levelKey   = clickedButton.transform.Find("Text_levelKey[SN]").GetComponent<Text>().text;
+        string _levelIndex = clickedButton.transform.Find("Text_levelIndex[SN]").GetComponent<Text>().text; 
         StaticField.encodedLevelOnline = _levelKey;
-        StaticField.encodedLevelOnlineIndex = _levelKey2;
+        StaticField.encodedLevelOnlineIndex = _levelIndex;
         loading_Level_Name = LoadingLevelName.sandBox;
         Button_Accept_Quit();
     }
@@ -1014,7 +1013,6 @@ public class LevelMaker : MonoBehaviour {
         }
 
         ms.Position = 0;
-        MemoryStream outStream = new MemoryStream();
 
         byte[] compressed = new byte[ms.Length];
         ms.Read(compressed, 0, compressed.Length);
