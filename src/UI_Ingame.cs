@@ -159,7 +159,7 @@ public class UI_Ingame : MonoBehaviour
 
     public void Button_Music_On_Off (GameObject b)
     {
-    this.music_Off = (music_Off == false);
+        this.music_Off = (music_Off == false);
         b.transform.GetChild(0).gameObject.SetActive(music_Off);
 
         Camera.main.transform.GetChild(0).gameObject.GetComponent<AudioSource>().mute = music_Off;
@@ -504,7 +504,7 @@ public class UI_Ingame : MonoBehaviour
 
             loading_Slider.value = progress;
 
-            string prog = p.ToString(); ;
+            string prog = p.ToString();
 
             loading_Progress.text = prog + "%";
             yield return null;
