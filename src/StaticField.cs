@@ -75,7 +75,6 @@ public class StaticField : MonoBehaviour
             // same key family.
             PlayerPrefs.SetInt("Level_Point0", 1);
             PlayerPrefs.SetInt("Options_First_Initialized", 1);
-            PlayerPrefs.SetInt("Options_First_Initialized", 1);
 
             // Fills the Play_Level_Encoded_Key slots that the loop below reads back on this and
             // every later launch.
